@@ -97,18 +97,14 @@ namespace ImageCompare2
 
         public aboutForm()
         {
-            string appName, version, company;
-            string copyright = null;
-            company = null;
-            version = null;
-            appName = null;
+            string appName, version, copyright, company;
             bool flag = false;
             try
             {
                 first = true;
                 InitializeComponent();
                 Assembly assembly = Assembly.GetExecutingAssembly();
-                appName = assembly.GetName().Name.ToString();
+                appName = assembly.GetName().Name;
                 version = String.Format("V{0}.{1}", assembly.GetName().Version.Major, assembly.GetName().Version.Minor);
                 copyright = ((AssemblyCopyrightAttribute)assembly.GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false)[0]).Copyright;
                 company = ((AssemblyCompanyAttribute)assembly.GetCustomAttributes(typeof(AssemblyCompanyAttribute), false)[0]).Company;
@@ -128,7 +124,7 @@ namespace ImageCompare2
 
         private void aboutForm_Shown(object sender, EventArgs e)
         {
-            Stopwatch sw = null;
+            Stopwatch sw;
 
             // first limits the timed close to the first Shown event.
             if (first)
@@ -158,7 +154,7 @@ namespace ImageCompare2
             Process.Start(new ProcessStartInfo("mailto:" + emailLink.Text));
         }
 
-        protected override void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -182,11 +178,7 @@ namespace ImageCompare2
         {
             if (components != null)
             {
-                System.IDisposable disposable = components;
-                if (disposable != null)
-                {
-                    disposable.Dispose();
-                }
+                components.Dispose();
             }
         }
 
