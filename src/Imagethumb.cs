@@ -77,7 +77,7 @@ internal class Imagethumb
         int x, xx, y, yy;
         float v;
         float av, sd;
-        float min, max;
+        float min, range;
 
         av = 0;
         for (y = 0; y < Height; y++)
@@ -101,16 +101,16 @@ internal class Imagethumb
         // sd 0.1 give 0.2..0.8, so 0.65 becomes 0.75. A flat image has sd 0, so every value
         // becomes 0.
         min = av - 3 * sd;
-        max = 6 * sd;
-        if (max <= 0)
+        range = 6 * sd;
+        if (range <= 0)
         {
-            max = 1;
+            range = 1;
         }
         for (yy = 0; yy < Height; yy++)
         {
             for (xx = 0; xx < Width; xx++)
             {
-                v = (val[xx, yy] - min) / max;
+                v = (val[xx, yy] - min) / range;
                 if (v < 0)
                 {
                     v = 0;
@@ -216,7 +216,7 @@ internal class Imagethumb
     {
         int count;
         int x, y;
-        byte[] imagesumarray = null;
+        byte[] imagesumarray;
 
         // Layout is a width byte, a height byte, then one byte per value row by row. Width and
         // height must be at most 255 to survive the byte cast.
@@ -231,7 +231,7 @@ internal class Imagethumb
             for (x = 0; x < Width; x++)
             {
                 // Truncates, so 0.5 is stored as 127 and reads back as about 0.498.
-                imagesumarray[count] = (byte)((int)(val[x, y] * 255.0) & 0xFF);
+                imagesumarray[count] = (byte)(int)(val[x, y] * 255.0);
                 count++;
             }
         }
@@ -241,7 +241,6 @@ internal class Imagethumb
     public void fromArray(byte[] imagesumarray)
     {
         int count, x, y;
-        float f;
 
         count = 0;
         // The array must hold at least 2 + width × height bytes.
@@ -254,9 +253,8 @@ internal class Imagethumb
         {
             for (x = 0; x < Width; x++)
             {
-                f = (float)(imagesumarray[count] / 255.0);
+                val[x, y] = (float)(imagesumarray[count] / 255.0);
                 count++;
-                val[x, y] = f;
             }
         }
     }
